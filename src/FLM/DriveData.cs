@@ -16,8 +16,9 @@ namespace FLM
       public DriveData(DriveInfo drive, string im)
       {
          Label = drive.VolumeLabel;
-         // Keeps only the letter and colon, for example "C:\" becomes "C:".
-         Name  = drive.Name.Substring(0,2);
+         // Drops the trailing separator, for example "C:\" becomes "C:" and "/" becomes "", so the
+         // root is always the name followed by the separator.
+         Name  = drive.Name.TrimEnd(Path.DirectorySeparatorChar);
          Im    = (Image)Properties.Resources.ResourceManager.GetObject(im);
       }
    }

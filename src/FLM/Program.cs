@@ -41,6 +41,8 @@ namespace FLM
          DataPath  = Application.StartupPath + DS + "Data" + DS;
          SettPath  = DataPath + "Settings" + DS;
          ListsPath = DataPath + "Lists" + DS;
+         SendToPath = Environment.GetFolderPath(Environment.SpecialFolder.SendTo) + DS
+            + Application.ProductName + ".lnk";
 
          Maximized        = false;
          ListEmptyFolders = true;
@@ -158,6 +160,8 @@ namespace FLM
          // Settings load before either mode, so a silent scan also uses the saved depth, size and
          // empty-folder options.
          ReadSet();
+         // Both modes read and write their lists here, so it must exist before either starts.
+         Directory.CreateDirectory(ListsPath);
 
          // Any argument switches to the silent path, and the window is not created at all.
          if(args.Length != 0)
