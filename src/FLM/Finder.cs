@@ -193,10 +193,10 @@ namespace FLM
 							// mode matches the whole line.
 							if (str.Length == 0 || str.IndexOf(DSC) < 0 || !Ss.IsMatch(Paths.GetFileName(str)))
 								continue;
-							// A folder starting with the last kept path is treated as nested
+							// A folder starting with the last kept path and a separator is nested
 							// inside it and skipped, so only the outermost matching folder is
 							// listed.
-							if (temp >= 0) if (str.StartsWith(Lines[temp])) continue;
+							if (temp >= 0) if (str.StartsWith(Lines[temp] + DSC)) continue;
 							Lines.Add(str);
 							temp++;
 							if (++ResultsCount > MaxResults) {

@@ -124,9 +124,9 @@ namespace FLM
 
             if (fileCountVol == 0)
             {
-               // Unlike Scanner, any folder of three characters or fewer counts as a drive root,
-               // so its "C:" prefix is trimmed.
-               if (folderCount == 1 && folders[0].Length <= 3)
+               // As in Scanner, a single drive root such as "C:\" turns on TrimDrive, so listed
+               // paths lose their "C:" prefix.
+               if (folderCount == 1 && folders[0].Length == 3 && folders[0][1] == Path.VolumeSeparatorChar)
                   TrimDrive = true;
             }
 
@@ -213,12 +213,12 @@ namespace FLM
 
             foreach(string file in filesVolown)
             {
-               // A source such as "C:\*name" gives "C:\" as split[0], fewer than four characters,
-               // so drive roots are trimmed here as well.
-               TrimDrive = file.Length < 4;
+               split = file.Split(new string[] { "*" }, StringSplitOptions.RemoveEmptyEntries);
+               // A source such as "C:\*name" gives the drive root "C:\" as split[0], which is
+               // trimmed here as well.
+               TrimDrive = split[0].Length == 3 && split[0][1] == Path.VolumeSeparatorChar;
                List = new StringBuilder(String.Empty, 65535);
 
-               split = file.Split(new string[] { "*" }, StringSplitOptions.RemoveEmptyEntries);
                ScanStart(new DirectoryInfo(split[0]));
 
                string output = split[1];
