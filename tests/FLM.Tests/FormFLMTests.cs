@@ -66,7 +66,7 @@ namespace FLM.Tests
         }
 
         [Fact]
-        public void DroppedFolderIsScannedIntoTheTextAreaWithItsCounts()
+        public void DroppedFolderIsScannedIntoTheTextAreaWithItsCountsAndSaved()
         {
             MakeFile("top/a.txt", 5);
             MakeDir("top/empty");
@@ -80,7 +80,10 @@ namespace FLM.Tests
 
                 Assert.StartsWith(top + Environment.NewLine + "a.txt     5 B", List(form));
                 Assert.Equal("Folders: 2   Files: 1   Empty folders: 0", Status(form));
-                Assert.True(Find<ToolStripItem>(form, "btnSave").Enabled);
+
+                AnswerSaveDialog("dropped");
+                Click(form, "btnSave");
+                Assert.Equal(List(form), File.ReadAllText(Program.ListsPath + "dropped.txt"));
             });
         }
 
