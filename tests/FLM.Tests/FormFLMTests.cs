@@ -56,7 +56,7 @@ namespace FLM.Tests
 
         static string Status(Form form) => Find<ToolStripStatusLabel>(form, "lblStatus").Text;
 
-        static string List(Form form) => Find<TextBox>(form, "txtList").Text;
+        static string[] Lines(Form form) => Find<TextBox>(form, "txtList").Lines;
 
         static void Click(Form form, string name) => Find<ToolStripItem>(form, name).PerformClick();
 
@@ -78,12 +78,12 @@ namespace FLM.Tests
                 Raise(form, "OnDragDrop", new DragEventArgs(data, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
                 Pump(() => Status(form).StartsWith("Folders"));
 
-                Assert.StartsWith(top + Environment.NewLine + "a.txt     5 B", List(form));
+                Assert.Equal(new[] { top, "a.txt     5 B" }, Lines(form).Take(2));
                 Assert.Equal("Folders: 2   Files: 1   Empty folders: 0", Status(form));
 
                 AnswerSaveDialog("dropped");
                 Click(form, "btnSave");
-                Assert.Equal(List(form), File.ReadAllText(Program.ListsPath + "dropped.txt"));
+                Assert.Equal(string.Join(Environment.NewLine, Lines(form)), File.ReadAllText(Program.ListsPath + "dropped.txt"));
             });
         }
 
@@ -99,7 +99,7 @@ namespace FLM.Tests
                 drive.PerformClick();
                 Pump(() => Status(form).StartsWith("Folders"));
 
-                Assert.StartsWith(root + Environment.NewLine, List(form));
+                Assert.Equal(root, Lines(form)[0]);
                 Assert.StartsWith("Folders: 1   ", Status(form));
             });
         }
@@ -115,7 +115,7 @@ namespace FLM.Tests
                 Click(form, "btnFind");
                 Pump(() => Status(form).StartsWith("Results"));
 
-                Assert.Equal(new[] { "● disk1", "", "/data/docs", "report.txt" }, Find<TextBox>(form, "txtList").Lines);
+                Assert.Equal(new[] { "● disk1", "", "/data/docs", "report.txt" }, Lines(form));
                 Assert.Equal("Results: 1", Status(form));
             });
         }
