@@ -48,13 +48,12 @@ namespace FLM.Tests
         /// <summary>
         /// A file of the given size below Root; large sizes stay sparse on disk.
         /// </summary>
-        protected string MakeFile(string relative, long size)
+        protected void MakeFile(string relative, long size)
         {
             string path = Root + DS + relative;
             Directory.CreateDirectory(Path.GetDirectoryName(path));
             using (var fs = File.Create(path))
                 fs.SetLength(size);
-            return path;
         }
 
         protected string MakeDir(string relative)
