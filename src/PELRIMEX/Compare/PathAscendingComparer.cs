@@ -18,17 +18,16 @@ namespace PELRIMEX.Compare
         {
             string[] arrX = x.Split(Sep, StringSplitOptions.RemoveEmptyEntries);
             string[] arrY = y.Split(Sep, StringSplitOptions.RemoveEmptyEntries);
-            int i = 0;
+            int i = 0, c;
             int l1 = arrX.Length, l2 = arrY.Length;
             if (l1 == l2)
             {
                 while (i < l1)
                 {
                     // The ordinal != test is case-sensitive, but StrCmpLogicalW is not, so
-                    // segments that differ only in case can give 0 before the deeper segments are
-                    // compared.
-                    if (arrX[i] != arrY[i])
-                        return StrCmpLogicalW(arrX[i], arrY[i]);
+                    // segments that differ only in case give 0 and the deeper segments decide.
+                    if (arrX[i] != arrY[i] && (c = StrCmpLogicalW(arrX[i], arrY[i])) != 0)
+                        return c;
                     i++;
                 }
                 return 0;
@@ -37,16 +36,16 @@ namespace PELRIMEX.Compare
             {
                 while (i < l1)
                 {
-                    if (arrX[i] != arrY[i])
-                        return StrCmpLogicalW(arrX[i], arrY[i]);
+                    if (arrX[i] != arrY[i] && (c = StrCmpLogicalW(arrX[i], arrY[i])) != 0)
+                        return c;
                     i++;
                 }
                 return (-1);
             }
             while (i < l2)
             {
-                if (arrX[i] != arrY[i])
-                    return StrCmpLogicalW(arrX[i], arrY[i]);
+                if (arrX[i] != arrY[i] && (c = StrCmpLogicalW(arrX[i], arrY[i])) != 0)
+                    return c;
                 i++;
             }
             return 1;
