@@ -134,8 +134,7 @@ namespace FLM
 
                      try
                      {
-                        // If the size cannot be read, the catch skips the size and the line break,
-                        // so the next name continues on the same line.
+                        // If the size cannot be read, the catch ends the line after the name alone.
                         size = new FileInfo(files[i]).Length;
                         List.Append(SP);
 
@@ -165,7 +164,7 @@ namespace FLM
                            List.AppendLine(" GB");
                         }
                      }
-                     catch { }
+                     catch { List.AppendLine(); }
                   }
                }
                else

@@ -68,7 +68,7 @@ namespace FLM
                         drives = DriveInfo.GetDrives();
 
                      for(int i = 0; i < drives.Length; ++i)
-                      if(drives[i].IsReady && drives[i].VolumeLabel == volumeLabel)
+                      if(drives[i].IsReady && string.Equals(drives[i].VolumeLabel, volumeLabel, Case))
                       {
                          if(split.Length == 2)
                          {
@@ -98,7 +98,7 @@ namespace FLM
                         if (PELRIMEX.IO.Paths.IsValid(split[1]))
                            filesVolown.Add(file);               
                      }
-                     else if (fileOrPath.Length > 3)
+                     else if (!(fileOrPath.Length == 3 && fileOrPath[1] == Path.VolumeSeparatorChar))
                         folders.Add(fileOrPath);
                      else if(saveVol && split.Length == 1)
                      {
@@ -183,7 +183,7 @@ namespace FLM
                                 List.AppendLine(" GB");
                              }
                           }
-                          catch { }
+                          catch { List.AppendLine(); }
                        }
                      }
                      else
