@@ -39,7 +39,8 @@ namespace FLM
             // Bold is applied only when the family has a bold face; otherwise the enlarged regular
             // font is kept.
             if (font.FontFamily.IsStyleAvailable(FontStyle.Bold))
-                font = new Font(font, FontStyle.Bold);
+                using (var regular = font)
+                    font = new Font(regular, FontStyle.Bold);
 
             this.linkWeb.Font = this.linkMail.Font = font;
             this.ShowHelp = showHelp;
@@ -89,6 +90,13 @@ namespace FLM
                 this.components.Dispose();
 
             base.Dispose(disposing);
+
+            // The form's system font and the links' font are made in the constructor.
+            if (disposing)
+            {
+                this.Font.Dispose();
+                this.linkWeb.Font.Dispose();
+            }
         }
 
         private void InitializeComponent()
