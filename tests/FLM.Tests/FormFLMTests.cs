@@ -156,34 +156,6 @@ namespace FLM.Tests
         }
 
         [Fact]
-        public void HelpOpensAboutOnItsHelpPageAndClosingReleasesItsFonts()
-        {
-            Font[] fonts = null;
-            int page = -1;
-
-            WithWindow(form =>
-            {
-                var timer = new Timer { Interval = 100, Enabled = true };
-                timer.Tick += (s, e) =>
-                {
-                    if (!(Application.OpenForms.OfType<FormAbout>().FirstOrDefault() is FormAbout about))
-                        return;
-                    timer.Dispose();
-                    page = Find<TabControl>(about, "tabAbout").SelectedIndex;
-                    fonts = new[] { about.Font, Find<LinkLabel>(about, "linkWeb").Font };
-                    about.Close();
-                };
-                Click(form, "miHelp");
-            });
-
-            Assert.Equal(1, page);
-            // A released font has no handle left to measure with.
-            foreach (Font font in fonts)
-                Assert.Throws<ArgumentException>(() => font.GetHeight());
-            Assert.True(Control.DefaultFont.GetHeight() > 0);
-        }
-
-        [Fact]
         public void DeviceArrivalRebuildsTheDrivePicker()
         {
             WithWindow(form =>

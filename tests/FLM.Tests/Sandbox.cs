@@ -114,10 +114,10 @@ namespace FLM.Tests
         }
 
         /// <summary>
-        /// Once the next "Save file list" dialog opens on this thread, runs whileOpen, types the name
-        /// into it and clicks its Save button.
+        /// Once the next "Save file list" dialog opens on this thread, types the name into it and
+        /// clicks its Save button.
         /// </summary>
-        protected static void AnswerSaveDialog(string name, Action whileOpen = null)
+        protected static void AnswerSaveDialog(string name)
         {
             var timer = new System.Windows.Forms.Timer { Interval = 100, Enabled = true };
             timer.Tick += (s, e) =>
@@ -126,7 +126,6 @@ namespace FLM.Tests
                 if (dialog == null)
                     return;
                 timer.Dispose();
-                whileOpen?.Invoke();
                 Control[] controls = dialog.Controls.Cast<Control>().ToArray();
                 controls.First(c => c.GetType() == typeof(ComboBox) && c.Text.Length == 0).Text = name;
                 controls.OfType<Button>().First(b => b.Text == "Save").PerformClick();

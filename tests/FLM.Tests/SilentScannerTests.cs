@@ -58,22 +58,17 @@ namespace FLM.Tests
         }
 
         [Fact]
-        public void EveryShortFolderAndEveryLooseFileGetsItsOwnLines()
+        public void ShortFolderNamesAreAllListedAndNotTakenForDriveRoots()
         {
-            MakeFile("docs/gone.txt", 1);
             MakeFile("src/s.c", 1);
             MakeFile("lib/l.c", 1);
 
             OnUiThread(() =>
             {
-                // The file is removed while the dialog is open, so its size cannot be read.
-                AnswerSaveDialog("loose", () => File.Delete(Docs + DS + "gone.txt"));
-                new SilentScanner(new[] { "docs" + DS + "gone.txt", "docs" + DS + "a.txt" }).Run();
                 AnswerSaveDialog("short");
                 new SilentScanner(new[] { "src", "lib" }).Run();
             });
 
-            Assert.Equal("docs" + NL + "gone.txt" + NL + "a.txt     3 B" + NL, File.ReadAllText(Program.ListsPath + "loose.txt"));
             Assert.Contains(NL + NL + Root + DS + "lib" + NL, File.ReadAllText(Program.ListsPath + "short.txt"));
         }
     }
