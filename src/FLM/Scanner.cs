@@ -35,9 +35,11 @@ namespace FLM
 
       /// <summary>
       /// Progress is sent on a timer rather than once per folder, so the interface is updated at
-      /// most about every 300 ms.
+      /// most about every 300 ms. It is stopped through TimerThread, the thread that made it, where
+      /// it ticks.
       /// </summary>
       readonly Timer TimerPro = new Timer() { Interval = 300 };
+      readonly System.Threading.SynchronizationContext TimerThread = System.Threading.SynchronizationContext.Current;
       const string SP = "     ";
 
       public List<string> Paths;
@@ -188,13 +190,13 @@ namespace FLM
 
             // The timer stops before the cancel check, so no progress is reported after the scan
             // has finished.
-            TimerPro.Enabled = false;
+            TimerThread.Send(delegate { TimerPro.Enabled = false; }, null);
             if (Bgw.CancellationPending)
                Cancelled = true;
          }
          catch(Exception ex)
          {
-            TimerPro.Enabled = false;
+            TimerThread.Send(delegate { TimerPro.Enabled = false; }, null);
             MessageBox.Show(ex.Message, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
          }
       }
