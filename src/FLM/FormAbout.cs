@@ -25,7 +25,7 @@ namespace FLM
         private TabPage pageHelp;
         private RichTextBox rtboxHelp;
         private TabPage pageCredits;
-        private RichTextBox richTextBox1;
+        private RichTextBox rtboxCredits;
         
         public FormAbout(bool showHelp)
         {
@@ -115,7 +115,7 @@ namespace FLM
             this.pageChanges = new TabPage();
             this.rtboxChanges = new RichTextBox();
             this.pageCredits = new TabPage();
-            this.richTextBox1 = new RichTextBox();
+            this.rtboxCredits = new RichTextBox();
             this.pageLicense = new TabPage();
             this.rtboxLicense = new RichTextBox();
             this.tipAbout = new ToolTip(this.components);
@@ -266,7 +266,7 @@ namespace FLM
             this.rtboxChanges.WordWrap = false;
 
             // pageCredits
-            this.pageCredits.Controls.Add(this.richTextBox1);
+            this.pageCredits.Controls.Add(this.rtboxCredits);
             this.pageCredits.Location = new Point(4, 43);
             this.pageCredits.Name = "pageCredits";
             this.pageCredits.Padding = new Padding(7, 12, 7, 6);
@@ -275,19 +275,19 @@ namespace FLM
             this.pageCredits.Text = "Credits";
             this.pageCredits.UseVisualStyleBackColor = true;
 
-            // richTextBox1
-            this.richTextBox1.BackColor = Color.White;
-            this.richTextBox1.BorderStyle = BorderStyle.None;
-            this.richTextBox1.Dock = DockStyle.Fill;
-            this.richTextBox1.ForeColor = Color.Black;
-            this.richTextBox1.Location = new Point(7, 12);
-            this.richTextBox1.Margin = new Padding(4);
-            this.richTextBox1.Name = "richTextBox1";
-            this.richTextBox1.ReadOnly = true;
-            this.richTextBox1.Size = new Size(646, 270);
-            this.richTextBox1.TabIndex = 1;
-            this.richTextBox1.Text = "Developer:\n- Jane D.\n\nTesters:\n- John S.\n\nDonors:\n- Alex P. (USA)";
-            this.richTextBox1.WordWrap = false;
+            // rtboxCredits
+            this.rtboxCredits.BackColor = Color.White;
+            this.rtboxCredits.BorderStyle = BorderStyle.None;
+            this.rtboxCredits.Dock = DockStyle.Fill;
+            this.rtboxCredits.ForeColor = Color.Black;
+            this.rtboxCredits.Location = new Point(7, 12);
+            this.rtboxCredits.Margin = new Padding(4);
+            this.rtboxCredits.Name = "rtboxCredits";
+            this.rtboxCredits.ReadOnly = true;
+            this.rtboxCredits.Size = new Size(646, 270);
+            this.rtboxCredits.TabIndex = 1;
+            this.rtboxCredits.Text = "Developer:\n- Jane D.\n\nTesters:\n- John S.\n\nDonors:\n- Alex P. (USA)";
+            this.rtboxCredits.WordWrap = false;
 
             // pageLicense
             this.pageLicense.BackColor = Color.White;

@@ -521,7 +521,7 @@ namespace FLM
             this.FormClosing += new FormClosingEventHandler(this.FormFLM_FormClosing);
             this.KeyDown += new KeyEventHandler(this.FormFLM_KeyDown);
             this.Load += new EventHandler(this.FormFLM_Load);
- this.tsMain.ResumeLayout(false);
+            this.tsMain.ResumeLayout(false);
             this.tsMain.PerformLayout();
             this.tsFind.ResumeLayout(false);
             this.tsFind.PerformLayout();
