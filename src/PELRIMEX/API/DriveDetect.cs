@@ -36,8 +36,7 @@ namespace PELRIMEX.API
             if (m.Msg == WM_DEVICECHANGE)
             {
                 // The WParam value says which device change event occurred.
-                int devType = m.WParam.ToInt32();
-                switch (devType)
+                switch (m.WParam.ToInt32())
                 {
                     case DBT_DEVICEARRIVAL:
                         // Offset 4 is the device type field of the broadcast header; only volumes
@@ -57,7 +56,7 @@ namespace PELRIMEX.API
                         }
                         break;
                     case DBT_DEVICEREMOVECOMPLETE:
-                        if ((Marshal.ReadInt32(m.LParam, 4) == DBT_DEVTYP_VOLUME) && (Marshal.ReadInt32(m.LParam, 4) == DBT_DEVTYP_VOLUME))
+                        if (Marshal.ReadInt32(m.LParam, 4) == DBT_DEVTYP_VOLUME)
                         {
                             DriveDetectEventHandler d = DeviceRemoved;
                             if (d != null)
