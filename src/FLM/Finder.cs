@@ -122,13 +122,13 @@ namespace FLM
 							// A line holding a separator char opens a new folder block; lines
 							// without one are file entries of the current block.
 							if (str.IndexOf(DSC) >= 0) {
-								// Temp differing from ResultsCount means the previous block gained
-								// matches, so it is kept with a blank line in front; blocks
+								// KeptCount differing from ResultsCount means the previous block
+								// gained matches, so it is kept with a blank line in front; blocks
 								// without matches are dropped.
-								if (Temp != ResultsCount) {
+								if (KeptCount != ResultsCount) {
 									Lines.Add(string.Empty);
 									Lines.AddRange(Folder);
-									Temp = ResultsCount;
+									KeptCount = ResultsCount;
 								}
 								// The folder line itself heads the block, so a kept block is that
 								// line followed by its matching files.
@@ -152,7 +152,7 @@ namespace FLM
 				}
 				// Equal counters mean the last block of this listing had no new match; only
 				// earlier kept blocks in Lines are written.
-				if (Temp == ResultsCount) {
+				if (KeptCount == ResultsCount) {
 					if (Lines.Count > 0) {
 						Results.Add("● " + Path.GetFileNameWithoutExtension(item));
 						Results.AddRange(Lines);
@@ -164,7 +164,7 @@ namespace FLM
 					Results.Add(string.Empty);
 					Results.AddRange(Folder);
 					Results.Add(string.Empty);
-					Temp = ResultsCount;
+					KeptCount = ResultsCount;
 				}
 				if (!CanScan) break;
 			}
@@ -178,12 +178,12 @@ namespace FLM
 		private void SearchFolders()
 		{
 			string str;
-			int temp;
+			int lastKept;
 			foreach (var item in Lists) {
 				Lines = new();
-				// temp indexes the last kept folder in Lines; -1 means none kept yet for this
+				// lastKept indexes the last kept folder in Lines; -1 means none kept yet for this
 				// listing.
-				temp = -1;
+				lastKept = -1;
 				if (Bgw.CancellationPending) break;
 				try {
 					using (StreamReader r = new(File.OpenRead(item), Encoding.Default)) {
@@ -196,9 +196,9 @@ namespace FLM
 							// A folder starting with the last kept path and a separator is nested
 							// inside it and skipped, so only the outermost matching folder is
 							// listed.
-							if (temp >= 0) if (str.StartsWith(Lines[temp] + DSC)) continue;
+							if (lastKept >= 0) if (str.StartsWith(Lines[lastKept] + DSC)) continue;
 							Lines.Add(str);
-							temp++;
+							lastKept++;
 							if (++ResultsCount > MaxResults) {
 								CanScan = false;
 								break;
@@ -209,7 +209,7 @@ namespace FLM
 					MessageBox.Show(ex.Message, Application.ProductName,
 						MessageBoxButtons.OK, MessageBoxIcon.Error);
 				}
-				if (temp > -1) {
+				if (lastKept > -1) {
 					Results.Add("● " + Path.GetFileNameWithoutExtension(item));
 					Results.AddRange(Lines);
 					Results.Add(string.Empty);
@@ -286,9 +286,9 @@ namespace FLM
 		/// </summary>
 		private BackgroundWorker Bgw;
 		/// <summary>
-		/// Temporary integer.
+		/// ResultsCount when the last folder block with matches was kept.
 		/// </summary>
-		private int Temp;
+		private int KeptCount;
 		#endregion
 
 		#region Dispose
