@@ -38,8 +38,8 @@ namespace FLM
 
       public void Run()
       {
-         List<string> filesVolown = new List<string>();
-         List<string> filesVol = new List<string>();
+         List<string> ownLists = new List<string>();
+         List<string> files = new List<string>();
          List<string> folders = new List<string>();
          string path = string.Empty;
 
@@ -73,7 +73,7 @@ namespace FLM
                          if(split.Length == 2)
                          {
                            if(PELRIMEX.IO.Paths.IsValid(split[1]))
-                              filesVolown.Add(drives[i].Name + "*" + split[1]);                  
+                              ownLists.Add(drives[i].Name + "*" + split[1]);                  
                          }
                          else if(saveVol && split.Length == 1)
                          {
@@ -96,7 +96,7 @@ namespace FLM
                      if (split.Length == 2)
                      {
                         if (PELRIMEX.IO.Paths.IsValid(split[1]))
-                           filesVolown.Add(file);               
+                           ownLists.Add(file);               
                      }
                      else if (!(fileOrPath.Length == 3 && fileOrPath[1] == Path.VolumeSeparatorChar))
                         folders.Add(fileOrPath);
@@ -111,18 +111,18 @@ namespace FLM
                      if (path.Length == 0)
                      {
                         path = PELRIMEX.IO.Paths.GetDirectoryName(fileOrPath);
-                        filesVol.Add(fileOrPath);
+                        files.Add(fileOrPath);
                      }
                      else if (path.Equals(PELRIMEX.IO.Paths.GetDirectoryName(fileOrPath), Case))
-                        filesVol.Add(fileOrPath);
+                        files.Add(fileOrPath);
                   }
                }
             }
 
-            int fileCountVol = filesVol.Count;
+            int fileCount = files.Count;
             int folderCount  = folders.Count;
 
-            if (fileCountVol == 0)
+            if (fileCount == 0)
             {
                // As in Scanner, a single drive root such as "C:\" turns on TrimDrive, so listed
                // paths lose their "C:" prefix.
@@ -130,7 +130,7 @@ namespace FLM
                   TrimDrive = true;
             }
 
-            if (fileCountVol > 0 || folderCount > 0)
+            if (fileCount > 0 || folderCount > 0)
             {              
                SaveFileDialog sfd = new SaveFileDialog();
                sfd.Title = "Save file list";
@@ -143,7 +143,7 @@ namespace FLM
                {
                   List = new StringBuilder(string.Empty, 65535);
                
-                  if (fileCountVol > 0)
+                  if (fileCount > 0)
                   {
                      List.AppendLine(path);
 
@@ -151,13 +151,13 @@ namespace FLM
                      {
                        long size;
 
-                       for (int i = 0; i < fileCountVol; i++)
+                       for (int i = 0; i < fileCount; i++)
                        {
-                          List.Append(PELRIMEX.IO.Paths.GetFileName(filesVol[i]));
+                          List.Append(PELRIMEX.IO.Paths.GetFileName(files[i]));
 
                           try
                           {
-                             size = new FileInfo(filesVol[i]).Length;
+                             size = new FileInfo(files[i]).Length;
                              List.Append(SP);
 
                              if (size < 1000)
@@ -187,13 +187,13 @@ namespace FLM
                        }
                      }
                      else
-                       for (int i = 0; i < fileCountVol; i++)                          
-                          List.AppendLine(PELRIMEX.IO.Paths.GetFileName(filesVol[i]));                          
+                       for (int i = 0; i < fileCount; i++)                          
+                          List.AppendLine(PELRIMEX.IO.Paths.GetFileName(files[i]));                          
                   }
 
                   if (folderCount > 0)
                   {
-                     if (fileCountVol > 0)
+                     if (fileCount > 0)
                         List.AppendLine();
 
                      ScanStart(new DirectoryInfo(folders[0]));
@@ -211,7 +211,7 @@ namespace FLM
                   return;                        
             }
 
-            foreach(string file in filesVolown)
+            foreach(string file in ownLists)
             {
                split = file.Split(new string[] { "*" }, StringSplitOptions.RemoveEmptyEntries);
                // A source such as "C:\*name" gives the drive root "C:\" as split[0], which is
@@ -221,10 +221,9 @@ namespace FLM
 
                ScanStart(new DirectoryInfo(split[0]));
 
-               string output = split[1];
                // An output name with no directory separator is saved in the Lists folder;
                // otherwise it is taken as a path. ".txt" is always appended.
-               Write((output.Contains(Path.DirectorySeparatorChar.ToString()) ? split[1] : Program.ListsPath + split[1]) + ".txt");
+               Write((split[1].Contains(Path.DirectorySeparatorChar.ToString()) ? split[1] : Program.ListsPath + split[1]) + ".txt");
             }
          }
          catch (Exception ex)
