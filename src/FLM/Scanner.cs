@@ -17,7 +17,7 @@ namespace FLM
 
       BackgroundWorker Bgw;
 
-      readonly StringComparison _case = StringComparison.OrdinalIgnoreCase;
+      readonly StringComparison Case = StringComparison.OrdinalIgnoreCase;
 
       public bool Cancelled;
       public bool ListEmptyFolders;
@@ -93,9 +93,7 @@ namespace FLM
             {
                if (Directory.Exists(file) || File.Exists(file))
                {
-                  bool isFolder = PELRIMEX.IO.Paths.IsPathFolder(file);
-
-                  if (isFolder)
+                  if (PELRIMEX.IO.Paths.IsPathFolder(file))
                      folders.Add(file);
                   else
                   {
@@ -104,7 +102,7 @@ namespace FLM
                         path = PELRIMEX.IO.Paths.GetDirectoryName(file);
                         files.Add(file);
                      }
-                     else if (path.Equals(PELRIMEX.IO.Paths.GetDirectoryName(file), _case))
+                     else if (path.Equals(PELRIMEX.IO.Paths.GetDirectoryName(file), Case))
                         files.Add(file);
                   }
                }
