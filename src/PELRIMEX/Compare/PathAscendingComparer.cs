@@ -40,7 +40,7 @@ namespace PELRIMEX.Compare
                         return c;
                     i++;
                 }
-                return (-1);
+                return -1;
             }
             while (i < l2)
             {

@@ -159,7 +159,6 @@ namespace PELRIMEX.Threads
             // A fresh progress object is made for each run, so a Cancelled value set before DoWork
             // is lost.
             _Progress = new ThreadWorkProgress();
-            _Thread = null;
 
             _Thread = new Thread(this.Job);
 
