@@ -273,8 +273,8 @@ namespace FLM
                     File.Delete(Program.SendToPath);
                 else
                 {
-                    var link = (IWshRuntimeLibrary.IWshShortcut)((IWshRuntimeLibrary.IWshShell3)
-                        new IWshRuntimeLibrary.WshShellClass()).CreateShortcut(Program.SendToPath);
+                    var link = (IWshRuntimeLibrary.IWshShortcut)
+                        new IWshRuntimeLibrary.WshShellClass().CreateShortcut(Program.SendToPath);
                     link.TargetPath = Application.ExecutablePath;
                     link.Save();
                 }

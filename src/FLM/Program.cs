@@ -198,8 +198,7 @@ namespace FLM
          try
          {
             return ((IWshRuntimeLibrary.IWshShortcut)
-                    ((IWshRuntimeLibrary.IWshShell3)
-                     new IWshRuntimeLibrary.WshShellClass()).CreateShortcut(SendToPath))
+                    new IWshRuntimeLibrary.WshShellClass().CreateShortcut(SendToPath))
                     .TargetPath.Equals(Path.GetFullPath(Application.ExecutablePath), StringComparison.OrdinalIgnoreCase);
          }
          catch(Exception ex)

@@ -12,12 +12,7 @@ namespace IWshRuntimeLibrary
         void Save();
     }
 
-    public interface IWshShell3
-    {
-        object CreateShortcut(string PathLink);
-    }
-
-    public class WshShellClass : IWshShell3
+    public class WshShellClass
     {
         /// <summary>
         /// Reads the shortcut at the path when one is there; a new one has an empty target.
